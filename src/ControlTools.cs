@@ -1,0 +1,42 @@
+using System.Windows.Forms;
+
+
+ namespace BaseLib
+{
+/// <summary>
+/// Reads integers from text boxes, shows a message and focuses the box on bad input.
+/// </summary>
+public static class ControlTools
+ {
+     /// <param name="checkPositive">检查正数，如果小于0将弹出对话框</param>
+     public static bool ToInt(this TextBox tbx, ref int v, bool checkPositive = false)
+     {
+         int value = 0;
+         if (int.TryParse(tbx.Text, out value))
+         {
+             // v is written before the sign check, so a rejected negative still changes the
+             // caller's value. Zero passes.
+             v = value;
+             if (checkPositive)
+             {
+                 if (v < 0)
+                 {
+                     MessageBox.Show("必须输入大于或等于0的整数，请重新输入");
+                     tbx.Focus();
+                     return false;
+                 }
+             }
+             return true;
+         }
+         else
+         {
+             // Empty text also lands here.
+             MessageBox.Show("输入了非整数，请重新输入");
+             tbx.Focus();
+             return false;
+
+         }
+
+     }
+ }
+}
