@@ -1,4 +1,4 @@
-using Obremex.CommonLib.App.Cryptography;
+using Ploverinfo.CommonLib.App.Cryptography;
 using System;
 using System.Web;
 using System.Drawing;
@@ -13,9 +13,8 @@ using SharpDX.Direct3D;
 using SharpDX.Direct2D1;
 using SharpDX.DirectWrite; 
 using SharpDX.WIC;
-using Obremex.CommonLib.Image;
+using Ploverinfo.CommonLib.Image;
 using Bitmap = System.Drawing.Bitmap;
-using pl = Obremex.CommonLib.App.Common.LogHelper;   
 namespace BaseLib
 {
     /// <summary>

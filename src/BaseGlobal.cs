@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Ploverinfo.CommonLib.App;
 using Ploverinfo.CommonLib.App.Cryptography;
-using Ploverinfo.CommonLib.API;
 
 namespace BaseLib
 {

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
-using Obremex.CommonLib.App;
+using Ploverinfo.CommonLib.App;
 
 namespace BaseLib
 {
@@ -423,7 +423,7 @@ namespace BaseLib
             var sz = MeasureString(lf,text);
             // The text is hashed into the key, so each usage, text and font gets its own cached
             // strip bitmap.
-            var key = string.Format("Marquee.{0}-{1}-{2}", usage, Obremex.CommonLib.App.Cryptography.MD5.Encrypt16(text), UIControllerTools.get_key(lf));
+            var key = string.Format("Marquee.{0}-{1}-{2}", usage, Ploverinfo.CommonLib.App.Cryptography.MD5.Encrypt16(text), UIControllerTools.get_key(lf));
             var bmp = ResourceCache.Manager.GetValue<SharpDX.Direct2D1.Bitmap>(key);
             if (bmp == null)
             {

@@ -29,7 +29,7 @@ namespace BaseLib
             else
             {
                 btn.Layout = LuckyLayout.LoadFromXml(node, "Layout");
-                btn.FolderName =Obremex.CommonLib.IO.Xml.ReadStringAttributeValue(node,"FolderName","");
+                btn.FolderName =Ploverinfo.CommonLib.IO.Xml.ReadStringAttributeValue(node,"FolderName","");
                 if (string.IsNullOrEmpty(btn.FolderName))
                 {
                     btn.FolderName = "系统默认";
@@ -45,7 +45,7 @@ namespace BaseLib
 
             // FolderName is written as an attribute and the layout as a child element, the same
             // shape LoadFromXml reads back.
-            Obremex.CommonLib.IO.Xml.WriteStringAttributeValue(document,nodeBtn,"FolderName",FolderName);
+            Ploverinfo.CommonLib.IO.Xml.WriteStringAttributeValue(document,nodeBtn,"FolderName",FolderName);
 
             if (Layout != null)
             {

@@ -127,17 +127,17 @@ namespace BaseLib
             {
                 // RectAuto is read only when the node exists. Otherwise it stays an empty
                 // rectangle.
-                layout.RectAuto = Obremex.CommonLib.IO.Xml.ReadRectangleNode(luckyNode, "RectAuto");
+                layout.RectAuto = Ploverinfo.CommonLib.IO.Xml.ReadRectangleNode(luckyNode, "RectAuto");
 
-                layout.XOffset = Obremex.CommonLib.IO.Xml.ReadIntAttributeValue(luckyNode, "XOffset", 0);
-                layout.YOffset = Obremex.CommonLib.IO.Xml.ReadIntAttributeValue(luckyNode, "YOffset", 0);
+                layout.XOffset = Ploverinfo.CommonLib.IO.Xml.ReadIntAttributeValue(luckyNode, "XOffset", 0);
+                layout.YOffset = Ploverinfo.CommonLib.IO.Xml.ReadIntAttributeValue(luckyNode, "YOffset", 0);
 
-                layout.SpaceTop = Obremex.CommonLib.IO.Xml.ReadIntAttributeValue(luckyNode, "SpaceTop", 0);
-                layout.SpaceBottom = Obremex.CommonLib.IO.Xml.ReadIntAttributeValue(luckyNode, "SpaceBottom", 0);
-                layout.SpaceLeft = Obremex.CommonLib.IO.Xml.ReadIntAttributeValue(luckyNode, "SpaceLeft", 0);
-                layout.SpaceRight = Obremex.CommonLib.IO.Xml.ReadIntAttributeValue(luckyNode, "SpaceRight", 0);
+                layout.SpaceTop = Ploverinfo.CommonLib.IO.Xml.ReadIntAttributeValue(luckyNode, "SpaceTop", 0);
+                layout.SpaceBottom = Ploverinfo.CommonLib.IO.Xml.ReadIntAttributeValue(luckyNode, "SpaceBottom", 0);
+                layout.SpaceLeft = Ploverinfo.CommonLib.IO.Xml.ReadIntAttributeValue(luckyNode, "SpaceLeft", 0);
+                layout.SpaceRight = Ploverinfo.CommonLib.IO.Xml.ReadIntAttributeValue(luckyNode, "SpaceRight", 0);
 
-                layout.IsShow = Obremex.CommonLib.IO.Xml.ReadBoolAttributeValue(luckyNode, "IsShow", false);
+                layout.IsShow = Ploverinfo.CommonLib.IO.Xml.ReadBoolAttributeValue(luckyNode, "IsShow", false);
             }
             return layout;
         }
@@ -151,17 +151,17 @@ namespace BaseLib
         {
             XmlNode layout = document.CreateElement(name);
 
-            Obremex.CommonLib.IO.Xml.WriteRectangleNode(document, layout, "RectAuto", RectAuto);
+            Ploverinfo.CommonLib.IO.Xml.WriteRectangleNode(document, layout, "RectAuto", RectAuto);
 
-            Obremex.CommonLib.IO.Xml.WriteIntAttributeValue(document, layout, "XOffset", XOffset);
-            Obremex.CommonLib.IO.Xml.WriteIntAttributeValue(document, layout, "YOffset", YOffset);
+            Ploverinfo.CommonLib.IO.Xml.WriteIntAttributeValue(document, layout, "XOffset", XOffset);
+            Ploverinfo.CommonLib.IO.Xml.WriteIntAttributeValue(document, layout, "YOffset", YOffset);
 
-            Obremex.CommonLib.IO.Xml.WriteIntAttributeValue(document, layout, "SpaceTop", SpaceTop);
-            Obremex.CommonLib.IO.Xml.WriteIntAttributeValue(document, layout, "SpaceBottom", SpaceBottom);
-            Obremex.CommonLib.IO.Xml.WriteIntAttributeValue(document, layout, "SpaceLeft", SpaceLeft);
-            Obremex.CommonLib.IO.Xml.WriteIntAttributeValue(document, layout, "SpaceRight", SpaceRight);
+            Ploverinfo.CommonLib.IO.Xml.WriteIntAttributeValue(document, layout, "SpaceTop", SpaceTop);
+            Ploverinfo.CommonLib.IO.Xml.WriteIntAttributeValue(document, layout, "SpaceBottom", SpaceBottom);
+            Ploverinfo.CommonLib.IO.Xml.WriteIntAttributeValue(document, layout, "SpaceLeft", SpaceLeft);
+            Ploverinfo.CommonLib.IO.Xml.WriteIntAttributeValue(document, layout, "SpaceRight", SpaceRight);
 
-            Obremex.CommonLib.IO.Xml.WriteBoolAttributeValue(document, layout, "IsShow", IsShow);
+            Ploverinfo.CommonLib.IO.Xml.WriteBoolAttributeValue(document, layout, "IsShow", IsShow);
             return layout;
         }
 

@@ -80,7 +80,7 @@ namespace BaseLib
                     title.Caption = contxtAttrib.Value;
                 }
                 title.Font = LuckyFont.LoadFromXml(luckyNode, "Font");
-                title.IsScroll = Obremex.CommonLib.IO.Xml.ReadBoolAttributeValue(luckyNode, "IsScroll", false);
+                title.IsScroll = Ploverinfo.CommonLib.IO.Xml.ReadBoolAttributeValue(luckyNode, "IsScroll", false);
                 title.Layout = LuckyLayout.LoadFromXml(luckyNode, "Layout");
             }
             return title;
@@ -106,7 +106,7 @@ namespace BaseLib
                 titleNote.AppendChild(font);
             }
 
-            Obremex.CommonLib.IO.Xml.WriteBoolAttributeValue(document, titleNote, "IsScroll", IsScroll);
+            Ploverinfo.CommonLib.IO.Xml.WriteBoolAttributeValue(document, titleNote, "IsScroll", IsScroll);
 
             if (Layout != null)
             {

@@ -13,7 +13,7 @@ using SharpDX.Direct2D1;
 using SharpDX.DirectWrite;
 
 using SharpDX.WIC;
-using Obremex.CommonLib.Image;
+using Ploverinfo.CommonLib.Image;
 
 namespace BaseLib
 {

@@ -1,4 +1,4 @@
-using Obremex.CommonLib.App.Cryptography;
+using Ploverinfo.CommonLib.App.Cryptography;
 using System.Web;
 using System.Drawing;
 using System.Windows.Forms;
@@ -12,9 +12,8 @@ using SharpDX.Direct3D;
 using SharpDX.Direct2D1;
 using SharpDX.DirectWrite; 
 using SharpDX.WIC;
-using Obremex.CommonLib.Image;
+using Ploverinfo.CommonLib.Image;
 using Bitmap = System.Drawing.Bitmap;
-using pl = Obremex.CommonLib.App.Common.LogHelper;   
 namespace BaseLib
 {
     public static class UIControllerTools
