@@ -215,7 +215,7 @@ namespace BaseLib
                 dt = BaseLib.DragType.RightBottom;
                 return dt;
             }
-            rect = new Rectangle(rectValue.Right - offset, rectValue.Top, width, height);
+            rect = new Rectangle(rectValue.Right - offset, rectValue.Top - offset, width, height);
             if (UITools.IsIn(pt, rect))
             {
                 dt = BaseLib.DragType.RightTop;
@@ -227,7 +227,7 @@ namespace BaseLib
                 dt = BaseLib.DragType.Left;
                 return dt;
             }
-            rect = new Rectangle(rectValue.Left + offset, rectValue.Bottom - offset, rectValue.Right - offset, height);
+            rect = new Rectangle(rectValue.Left + offset, rectValue.Bottom - offset, rectValue.Width - offset, height);
             if (UITools.IsIn(pt, rect))
             {
                 dt = BaseLib.DragType.Bottom;
@@ -239,7 +239,7 @@ namespace BaseLib
                 dt = BaseLib.DragType.Right;
                 return dt;
             }
-            rect = new Rectangle(rectValue.Left, rectValue.Top - offset, rectValue.Right, height);
+            rect = new Rectangle(rectValue.Left, rectValue.Top - offset, rectValue.Width, height);
             if (UITools.IsIn(pt, rect))
             {
                 dt = BaseLib.DragType.Top;
