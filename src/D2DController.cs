@@ -366,9 +366,8 @@ namespace BaseLib
 
         public override void DrawImageByKey(string key, RectangleF rect, string filepath)
         {
-            // Here the key itself is passed in place of the file path, so the lookup cache key
-            // derives from the key string.
-            var bmp =   GetResourceValue<SharpDX.Direct2D1.Bitmap>(key, d2dDraw.Device);
+            // The bitmap is looked up under the same key it is stored under below.
+            var bmp =   ResourceCache.Manager.GetValue<SharpDX.Direct2D1.Bitmap>(key);
             if (bmp == null)
             {
                 if (!File.Exists(filepath))
