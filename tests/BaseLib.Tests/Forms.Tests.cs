@@ -114,6 +114,16 @@ namespace BaseLib.Tests
                 form.ShowDialog();
                 Assert.Equal(40, form.OutputParam);
                 Assert.Equal(1, calls);
+
+                // a second Begin runs the task again on the same form
+                form.Begin(f =>
+                {
+                    f.progress.IsOver = true;
+                    return "again";
+                });
+                form.ShowDialog();
+                Assert.Equal("again", form.OutputParam);
+                Assert.Equal(1, calls);
             }
         }
     }
