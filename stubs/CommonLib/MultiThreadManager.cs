@@ -129,7 +129,7 @@ namespace Ploverinfo.CommonLib.App
 
         private void Execute(List<ThreadItem> list, RunState run)
         {
-            while (run.IsRunning && list.Count > 0)
+            while (true)
             {
                 foreach (ThreadItem item in list.ToArray())
                 {
@@ -160,6 +160,10 @@ namespace Ploverinfo.CommonLib.App
                             item.EndFunction(item.EndParam);
                         }
                     }
+                }
+                if (!run.IsRunning || list.Count == 0)
+                {
+                    return;
                 }
                 Thread.Sleep(sleepTimeOut);
             }

@@ -19,7 +19,6 @@ namespace Ploverinfo.CommonLib.Util
 
         private SqlLiteHelper()
         {
-            SQLitePCL.Batteries_V2.Init();
             string folder = AppDomain.CurrentDomain.BaseDirectory;
             string dbFile = Path.Combine(folder, "data.db");
             bool isNew = !File.Exists(dbFile);
