@@ -12,7 +12,7 @@ namespace Ploverinfo.CommonLib.App
     public delegate bool ExecuteCallbackFunction(object param);
 
     /// <summary>
-    /// Start 后反复调用每个加入的函数，两次调用之间休眠 SleepTimeOut 毫秒，直到函数返回 false、Stop 或 RemoveAllThread。
+    /// Start 后反复调用每个加入的函数，两次调用之间休眠 ChangeSleepTimeOut 设定的毫秒数，直到函数返回 false、Stop 或 RemoveAllThread。
     /// 函数加入后一直保留，再次 Start 时重新执行。
     /// </summary>
     public class MultiThreadManager
