@@ -240,15 +240,9 @@ namespace BaseLib
 
         public override void DrawLines(Color color, Point[] pts, bool isDrag)
         {
-            var p = this.GetResourceValue<Pen>(color, isDrag);
-            if (p == null)
+            for (int i = 1; i < pts.Length; i++)
             {
-                return;
-            }
-
-            if (isDrag)
-            {
-                p.DashStyle = DashStyle.Dash;
+                this.DrawLine(color, pts[i - 1], pts[i], isDrag);
             }
         }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -105,6 +106,37 @@ namespace BaseLib.Tests
             Assert.Same(logo, ResourceCache.Manager.GetValue<SharpDX.Direct2D1.Bitmap>("Logo.Key"));
             Assert.False(logo.IsDisposed);
             controller.EndDraw();
+        }
+
+        /// <summary>
+        /// A controller as a program hands it to BaseUIManager: it records the segments DrawLine draws.
+        /// </summary>
+        class SegmentController : D2DController
+        {
+            public List<string> Segments = new List<string>();
+
+            public override void DrawLine(Color color, Point pt1, Point pt2, bool isDrag)
+            {
+                Segments.Add(string.Format("{0} {1}-{2} {3}", color.Name, pt1, pt2, isDrag));
+                base.DrawLine(color, pt1, pt2, isDrag);
+            }
+        }
+
+        [Fact]
+        public void DrawLinesDrawsASegmentBetweenEachTwoPoints()
+        {
+            using (Form form = new Form())
+            {
+                BaseGlobal global = new BaseGlobal();
+                global.CreateInstance(form);
+                SegmentController controller = new SegmentController();
+                controller.Init(form, global.managerUI, global.managerSchema);
+                global.managerUI.Controller = controller;
+
+                global.managerUI.Controller.DrawLines(Color.White, new[] { new Point(0, 0), new Point(10, 10), new Point(20, 0) }, true);
+                global.managerUI.Controller.DrawLines(Color.Red, new[] { new Point(5, 5) }, false);
+                Assert.Equal(new[] { "White {X=0,Y=0}-{X=10,Y=10} True", "White {X=10,Y=10}-{X=20,Y=0} True" }, controller.Segments);
+            }
         }
 
         [Fact]
