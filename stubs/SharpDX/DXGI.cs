@@ -7,12 +7,7 @@ namespace SharpDX.Direct3D
 {
     public enum DriverType
     {
-        Unknown = 0,
         Hardware = 1,
-        Reference = 2,
-        Null = 3,
-        Software = 4,
-        Warp = 5,
     }
 }
 
@@ -21,9 +16,6 @@ namespace SharpDX.Direct3D11
     [Flags]
     public enum DeviceCreationFlags
     {
-        None = 0,
-        SingleThreaded = 1,
-        Debug = 2,
         BgraSupport = 32,
     }
 
@@ -39,22 +31,18 @@ namespace SharpDX.DXGI
 {
     public enum Format
     {
-        Unknown = 0,
-        R8G8B8A8_UNorm = 28,
         B8G8R8A8_UNorm = 87,
     }
 
     [Flags]
     public enum Usage
     {
-        ShaderInput = 16,
         RenderTargetOutput = 32,
     }
 
     public enum SwapEffect
     {
         Discard = 0,
-        Sequential = 1,
     }
 
     [Flags]

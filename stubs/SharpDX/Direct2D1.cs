@@ -9,38 +9,26 @@ namespace SharpDX.Direct2D1
     public enum DeviceContextOptions
     {
         None = 0,
-        EnableMultithreadedOptimizations = 1,
     }
 
     public enum BitmapInterpolationMode
     {
-        NearestNeighbor = 0,
         Linear = 1,
     }
 
     public enum DashStyle
     {
         Solid = 0,
-        Dash = 1,
-        Dot = 2,
         DashDot = 3,
-        DashDotDot = 4,
-        Custom = 5,
     }
 
     public enum CapStyle
     {
-        Flat = 0,
-        Square = 1,
-        Round = 2,
         Triangle = 3,
     }
 
     public enum LineJoin
     {
-        Miter = 0,
-        Bevel = 1,
-        Round = 2,
         MiterOrBevel = 3,
     }
 

@@ -8,15 +8,12 @@ namespace SharpDX.WIC
 {
     public enum BitmapCreateCacheOption
     {
-        NoCache = 0,
         CacheOnDemand = 1,
-        CacheOnLoad = 2,
     }
 
     public enum DecodeOptions
     {
         CacheOnDemand = 0,
-        CacheOnLoad = 1,
     }
 
     public static class PixelFormat
