@@ -218,7 +218,6 @@ namespace BaseLib
 				case "Brush":
 					var color1 = (Color)param1;
 					key = UIControllerTools.get_brush_key(color1);
-					res = CreateBrush(color1);
 					var brush = ResourceCache.Manager.GetValue<System.Drawing.Brush>(key);
 					if (brush == null)
 					{
@@ -234,7 +233,6 @@ namespace BaseLib
 					var color2 = (Color)param1;
                     var flag = (bool)param2;
                     key = UIControllerTools.get_pen_key(color2, flag);
-					res = CreatePen(color2);
 					var pen = ResourceCache.Manager.GetValue<System.Drawing.Pen>(key);
 					if (pen == null)
 					{

@@ -81,6 +81,37 @@ namespace BaseLib.Tests
             Assert.Null(controller.GetResourceValue<System.Drawing.Pen>(Color.Gold, false));
         }
 
+        /// <summary>
+        /// A renderer over System.Drawing, as a program that does not draw through Direct2D writes one.
+        /// </summary>
+        class GdiController : BaseController
+        {
+            public int Created;
+
+            public override System.IDisposable CreateBrush(Color color, object param1 = null)
+            {
+                Created++;
+                return new SolidBrush(color);
+            }
+
+            public override System.IDisposable CreatePen(Color color, object param1 = null)
+            {
+                Created++;
+                return new Pen(color);
+            }
+        }
+
+        [Fact]
+        public void BrushesAndPensAreMadeOnlyOnACacheMiss()
+        {
+            GdiController controller = new GdiController();
+            Brush brush = controller.GetResourceValue<Brush>(Color.Teal);
+            Assert.Same(brush, controller.GetResourceValue<Brush>(Color.Teal));
+            Pen pen = controller.GetResourceValue<Pen>(Color.Teal, true);
+            Assert.Same(pen, controller.GetResourceValue<Pen>(Color.Teal, true));
+            Assert.Equal(2, controller.Created);
+        }
+
         [Fact]
         public void DrawCallsRunOnRealInput()
         {
