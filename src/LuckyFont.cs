@@ -211,7 +211,7 @@ namespace BaseLib
                             float sz = 0;
                             // A value that parses but is zero or negative becomes 14. Text that
                             // does not parse becomes 48.
-                            if (float.TryParse(n.InnerText, out sz))
+                            if (float.TryParse(n.InnerText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out sz))
                             {
                                 if (sz <= 0)
                                     sz = 14;
@@ -287,10 +287,9 @@ namespace BaseLib
             family.InnerText = Family;
             font.AppendChild(family);
             XmlNode size = document.CreateElement("Size");
-            // Uses the current culture. TryParse in LoadFromXml also uses the current culture, so
-            // the file reads back the same way only under a culture with the same decimal
-            // separator.
-            size.InnerText = Size.ToString();
+            // Written in the invariant culture, which LoadFromXml also reads, so the file reads back
+            // the same way under any culture.
+            size.InnerText = Size.ToString(System.Globalization.CultureInfo.InvariantCulture);
             font.AppendChild(size);
             XmlNode style = document.CreateElement("Style");
             style.InnerText = Style.ToString();

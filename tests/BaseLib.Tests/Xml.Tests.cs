@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.Globalization;
+using System.Threading;
 using System.Xml;
 using Xunit;
 
@@ -52,6 +54,20 @@ namespace BaseLib.Tests
             Assert.Equal(font.Color.ToArgb(), loaded.Color.ToArgb());
             Assert.Equal(font.StrikeOut, loaded.StrikeOut);
             Assert.Equal(font.Position, loaded.Position);
+
+            // saved where the decimal separator is a comma, loaded where it is a point
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                XmlNode saved = RoundTrip(d => font.SaveToXml(d, "Font"));
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                Assert.Equal(36.5f, LuckyFont.LoadFromXml(saved, "Font").Size);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
