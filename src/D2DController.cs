@@ -390,7 +390,7 @@ namespace BaseLib
 
         /// <summary>
         /// Draws the marquee text onto an offscreen WIC target, centred vertically; the format and
-        /// layout made here are not disposed.
+        /// layout made here are disposed once drawn.
         /// </summary>
         public void callback_draw_marquee(
             SharpDX.Direct2D1.WicRenderTarget rt, SharpDX.DirectWrite.Factory factory, object param1, object param2)
@@ -409,6 +409,8 @@ namespace BaseLib
                      new SharpDX.Mathematics.Interop.RawVector2(pt.X,pt.Y),
                      layout, brush);
              }
+             layout.Dispose();
+             format.Dispose();
         }
 
         public override void Marquee(string usage, Rectangle rect, string text, int step, ref float offset, LuckyFont lf)
@@ -435,9 +437,10 @@ namespace BaseLib
                 var bmpWic = d2dDraw.generate_img((int)sz2f.Width * 2, (int)sz2f.Height, callback_draw_marquee, text, lf);
 
                 bmp = SharpDX.Direct2D1.Bitmap.FromWicBitmap(d2dDraw.Device, bmpWic);
+                bmpWic.Dispose();
                 ResourceCache.Manager.SetValue(key, bmp);
-                // A newly built strip restarts the scroll at offset 0.
-                offset = 0;
+                // A newly built strip restarts the scroll at the box's left edge.
+                offset = rect.Left;
             }
 
             // Each call moves the text left by step pixels.
@@ -450,19 +453,19 @@ namespace BaseLib
                 // right edge.
                 if( offset < rect.Left - sz.Width)
                 {
-                    offset = rect.Width;
+                    offset = rect.Right;
                 }
                 // While partly off the left edge, the source is shifted right by the hidden amount
                 // so only the visible part is drawn from rect.Left.
                 rectSrc = UITools.ToInt(new RectangleF(rect.Left -offset, 0, sz.Width, sz.Height));
                 dest = UITools.ToInt(new RectangleF(rect.Left, rect.Top, sz.Width, rect.Height));
             }
-            else if( offset > rect.Width - sz.Width)
+            else if( offset > rect.Right - sz.Width)
             {
                 // Near the right edge, the source and destination are cut to the width still left
                 // inside the box.
-                rectSrc = UITools.ToInt(new RectangleF(0, 0, rect.Width - offset, sz.Height));
-                dest = UITools.ToInt(new RectangleF(offset, rect.Top, rect.Width-offset, rect.Height));
+                rectSrc = UITools.ToInt(new RectangleF(0, 0, rect.Right - offset, sz.Height));
+                dest = UITools.ToInt(new RectangleF(offset, rect.Top, rect.Right-offset, rect.Height));
             }
 
             d2dDraw.draw_bmp(bmp, rectSrc, dest);

@@ -225,6 +225,15 @@ namespace BaseLib.Tests
             Assert.Null(ResourceCache.Manager.GetValue<SharpDX.Direct2D1.Bitmap>(UIControllerTools.get_marquee_key("Tip", text, font)));
             controller.Marquee("Tip", box, text, 4, ref offset, font);
             Assert.Equal(-4, offset);
+
+            // a box away from the screen's left edge wraps to its own right edge and restarts at its left edge
+            Rectangle shifted = new Rectangle(100, 0, 300, 40);
+            offset = 100 - controller.MeasureString(font, text).Width;
+            controller.Marquee("Tip", shifted, text, 4, ref offset, font);
+            Assert.Equal(400, offset);
+            controller.ResetMarquee("Tip", text, font);
+            controller.Marquee("Tip", shifted, text, 4, ref offset, font);
+            Assert.Equal(96, offset);
         }
     }
 }
