@@ -70,9 +70,9 @@ namespace BaseLib
             swapChainDescription.IsWindowed = true;
             swapChainDescription.ModeDescription = new ModeDescription(_width, _height,
                 new SharpDX.DXGI.Rational(60, 1), SharpDX.DXGI.Format.B8G8R8A8_UNorm);
-            // Multisampled buffers with a discard swap effect; the back buffer holds nothing after
-            // Present.
-            swapChainDescription.SampleDescription = new SampleDescription(2, 0);   //使用2x强度多采样抗混淆
+            // Single-sampled buffers, since Direct2D cannot target a multisampled back buffer, with a
+            // discard swap effect; the back buffer holds nothing after Present.
+            swapChainDescription.SampleDescription = new SampleDescription(1, 0);   //不使用多采样
             swapChainDescription.SwapEffect = SwapEffect.Discard;                   //呈现后丢弃后台缓冲区内容
             _swapChain = new SwapChain(dxgiDevice.GetParent<SharpDX.DXGI.Adapter>().GetParent<SharpDX.DXGI.Factory>(), device3D, swapChainDescription);
 
@@ -120,8 +120,9 @@ namespace BaseLib
         }
 
         /// <summary>
-        /// Always returns true; device failures surface as exceptions. The debug text format and
-        /// brush are made only once and kept across later inits.
+        /// Always returns true; device failures surface as exceptions. The debug text format is
+        /// made only once and kept across later inits; the debug brush is made again for each new
+        /// device context.
         /// </summary>
         public bool init(IntPtr hwnd, int w, int h)
         {
@@ -133,10 +134,8 @@ namespace BaseLib
             {
                 _textEffectDebug = new TextFormat(_factoryDWrite, "微软雅黑",  FontWeight.Normal, SharpDX.DirectWrite.FontStyle.Normal, 15);
             }
-            if (_textBrushDebug == null)
-            {
-                _textBrushDebug = new SolidColorBrush(_deviceContext, new RawColor4(255, 255, 255, 127f));
-            }
+            _textBrushDebug?.Dispose();
+            _textBrushDebug = new SolidColorBrush(_deviceContext, new RawColor4(1f, 1f, 1f, 0.5f));
             return true;
         }
 
@@ -247,8 +246,8 @@ namespace BaseLib
 
         public delegate void callback_draw(WicRenderTarget rt, SharpDX.DirectWrite.Factory factory, object param1, object param2);
         /// <summary>
-        /// The caller owns the returned WIC bitmap and must dispose it; the render target is always
-        /// freed, even when the callback throws.
+        /// The caller owns the returned WIC bitmap and must dispose it; the render target and both
+        /// factories are always freed, and the bitmap too when the callback throws.
         /// </summary>
         public SharpDX.WIC.Bitmap generate_img(int width, int height, callback_draw callback_function, object param1, object param2)
         {
@@ -271,9 +270,16 @@ namespace BaseLib
                     rt.EndDraw();
                 }
             }
+            catch
+            {
+                img.Dispose();
+                throw;
+            }
             finally
             {
                 rt?.Dispose();
+                d2dFactory.Dispose();
+                factoryImage.Dispose();
             }
             return img;
         }
