@@ -14,18 +14,18 @@ public static class ControlTools
          int value = 0;
          if (int.TryParse(tbx.Text, out value))
          {
-             // v is written before the sign check, so a rejected negative still changes the
-             // caller's value. Zero passes.
-             v = value;
+             // v is written only after the sign check, so a rejected negative leaves the caller's
+             // value as it was. Zero passes.
              if (checkPositive)
              {
-                 if (v < 0)
+                 if (value < 0)
                  {
                      MessageBox.Show("必须输入大于或等于0的整数，请重新输入");
                      tbx.Focus();
                      return false;
                  }
              }
+             v = value;
              return true;
          }
          else

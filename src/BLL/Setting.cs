@@ -115,10 +115,11 @@ namespace BaseLib.BLL
         }
 
         /// <summary>
-        /// htCache is not cleared here, so get_value can still return values of deleted rows.
+        /// htCache is cleared too, so get_value reads the remaining rows again and deleted ones as "".
         /// </summary>
         public static bool clear_group(string group)
         {
+            htCache.Clear();
             var sql = string.Format("delete from {0} where GroupCode = '{1}'", BaseLib.Model.Setting.TableName, escape_sql(group));
             return SqlLiteHelper.Instance.executeNonQuery(sql);
         }
