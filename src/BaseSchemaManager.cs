@@ -134,7 +134,7 @@ namespace BaseLib
 
                 // Sends WM_USER + 1 to the controller's window. SendMessage blocks this worker
                 // until that window's thread has handled it, so drawing and display stay in step.
-                WinAPI.SendMessage(uiManager.Controller.Handler, 0x0401, 0, 0);
+                WinAPI.SendMessage(uiManager.Controller.Handler, WinAPI.USER + 1, 0, 0);
                 Thread.Sleep(iShowSleep);
                 return true;
             }
