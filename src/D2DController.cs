@@ -195,8 +195,7 @@ namespace BaseLib
                         break;
                     }
             }
-            // Boxing through object lets the null or the resource be cast to any reference type T.
-            return (T)(object)obj_ret;
+            return (T)obj_ret;
         }
 
         public override Size GetBitmapSize(string filepath, Size btnSize)
@@ -290,7 +289,7 @@ namespace BaseLib
                 return;
             }
 
-            SizeF sz = (SizeF)MeasureString(lf, text);
+            SizeF sz = MeasureString(lf, text);
             float left, top;
             float width;
             float height;

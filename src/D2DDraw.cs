@@ -32,8 +32,8 @@ namespace BaseLib
 
         public void draw_line(System.Drawing.Pen pen, System.Drawing.Point p1, System.Drawing.Point p2)
         {
-            var pt1 = new SharpDX.Mathematics.Interop.RawVector2((float)p1.X, (float)p1.Y);
-            var pt2 = new SharpDX.Mathematics.Interop.RawVector2((float)p2.X, (float)p2.Y);
+            var pt1 = new SharpDX.Mathematics.Interop.RawVector2(p1.X, p1.Y);
+            var pt2 = new SharpDX.Mathematics.Interop.RawVector2(p2.X, p2.Y);
             // Makes and disposes a brush on each call, unlike the cached brushes the controller
             // uses.
             using( var brush = new SharpDX.Direct2D1.SolidColorBrush(_deviceContext, pen.Color.ToRawColor4()))

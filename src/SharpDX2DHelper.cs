@@ -108,7 +108,7 @@ namespace BaseLib
         {
             // Scales each 0-255 channel to 0-1, for example R=255, A=128 gives 1.0 and about
             // 0.502.
-            return new SharpDX.Mathematics.Interop.RawColor4((float)color.R / 255.0f, (float)color.G / 255.0f, (float)color.B / 255.0f, (float)color.A / 255.0f);
+            return new SharpDX.Mathematics.Interop.RawColor4(color.R / 255.0f, color.G / 255.0f, color.B / 255.0f, color.A / 255.0f);
         }
 
         public static SharpDX.Size2F get_text_size(this SharpDX.DirectWrite.Factory factoryDWrite, 
@@ -130,7 +130,7 @@ namespace BaseLib
 
        public static SharpDX.Mathematics.Interop.RawVector2 toRawVector(this System.Drawing.Point pt)
        {
-           return new SharpDX.Mathematics.Interop.RawVector2((float)pt.X, (float)pt.Y);
+           return new SharpDX.Mathematics.Interop.RawVector2(pt.X, pt.Y);
        }
     }
 }

@@ -73,7 +73,7 @@ namespace BaseLib
 
             MONITORINFO mInof = new MONITORINFO();
             // GetMonitorInfo requires cbSize to be set before the call.
-            mInof.cbSize = (int)Marshal.SizeOf(typeof(MONITORINFO));
+            mInof.cbSize = Marshal.SizeOf(typeof(MONITORINFO));
             // MONITOR_DEFAULTTONEAREST: picks the monitor nearest the taskbar even when the
             // taskbar lies on none.
             IntPtr hMonitor = MonitorFromWindow(taskbarHandle, 0x00000002); //Monitor_DEFAULTTONEAREST = 0x00000002
