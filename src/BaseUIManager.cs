@@ -41,8 +41,7 @@ namespace BaseLib
         public Rectangle GetCanvasCopy()
         {
             // Returns a separate Rectangle, so changing the result never moves Canvas.
-            Rectangle canvasTemp = new Rectangle(Canvas.Left, Canvas.Top, Canvas.Width, Canvas.Height);
-            return canvasTemp;
+            return new Rectangle(Canvas.Left, Canvas.Top, Canvas.Width, Canvas.Height);
         }
         /// <summary>
         /// 调整画布

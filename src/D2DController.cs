@@ -290,7 +290,6 @@ namespace BaseLib
             }
 
             SizeF sz = MeasureString(lf, text);
-            float left, top;
             float width;
             float height;
             // When the text is wider than the box, the height grows by one line per extra box
@@ -312,14 +311,9 @@ namespace BaseLib
                 width = sz.Width;
                 height = sz.Height;
             }
-            left = rect.Left;
-            top = rect.Top;
-            // The font decides the final position of the measured block inside rect, replacing the
-            // left and top set just above.
+            // The font decides the final position of the measured block inside rect.
             PointF pt = lf.getPosition(rect, new SizeF(width,height));
-            left = pt.X;
-            top = pt.Y;
-            RectangleF rectText = new RectangleF(left + 0, top, width, height);
+            RectangleF rectText = new RectangleF(pt.X, pt.Y, width, height);
 
             d2dDraw.draw_text(text, rectText,textFormat, brush); 
 
@@ -404,9 +398,7 @@ namespace BaseLib
                  (0, (rt.Size.Height - layout.Metrics.Height) / 2);
              using (var brush = new SharpDX.Direct2D1.SolidColorBrush(rt, lf.Color.ToRawColor4()))
              {
-                 rt.DrawTextLayout(
-                     new SharpDX.Mathematics.Interop.RawVector2(pt.X,pt.Y),
-                     layout, brush);
+                 rt.DrawTextLayout(pt, layout, brush);
              }
              layout.Dispose();
              format.Dispose();

@@ -33,7 +33,7 @@ namespace BaseLib
         {
             // Makes a separate copy, so changing the clone never changes this font. All fields are
             // value types or strings.
-            var f = new LuckyFont()
+            return new LuckyFont()
             {
                 Family = Family,
                 Size = Size,
@@ -44,7 +44,6 @@ namespace BaseLib
                 StrikeOut = StrikeOut,
                 Position = Position
             };
-            return f;
         }
         /// <summary>
         /// 文本字体
@@ -198,8 +197,7 @@ namespace BaseLib
 
             foreach (XmlNode n in parentNode.ChildNodes)
             {
-                string str = n.Name;
-                switch (str)
+                switch (n.Name)
                 {
                     case "Family":
                         {

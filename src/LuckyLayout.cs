@@ -188,7 +188,6 @@ namespace BaseLib
             // The mouse point is converted into drawing coordinates relative to BasePointDesktop,
             // because RectOccupy is in that space.
             Point pt = new Point(ptMousePoint.X - BasePointDesktop.X, ptMousePoint.Y - BasePointDesktop.Y);
-            BaseLib.DragType dt = BaseLib.DragType.Out;
             // Each handle is a square of 1 + 2*offset pixels centred on the edge. With offset 1 it
             // is 3x3.
             int width = 1 + offset * 2;
@@ -200,59 +199,50 @@ namespace BaseLib
             Rectangle rect = new Rectangle(rectValue.Left - offset, rectValue.Top - offset, width, height);
             if (UITools.IsIn(pt, rect))
             {
-                dt = BaseLib.DragType.LeftTop;
-                return dt;
+                return BaseLib.DragType.LeftTop;
             }
             rect = new Rectangle(rectValue.Left - offset, rectValue.Bottom - offset, width, height);
             if (UITools.IsIn(pt, rect))
             {
-                dt = BaseLib.DragType.LeftBottom;
-                return dt;
+                return BaseLib.DragType.LeftBottom;
             }
             rect = new Rectangle(rectValue.Right - offset, rectValue.Bottom - offset, width, height);
             if (UITools.IsIn(pt, rect))
             {
-                dt = BaseLib.DragType.RightBottom;
-                return dt;
+                return BaseLib.DragType.RightBottom;
             }
             rect = new Rectangle(rectValue.Right - offset, rectValue.Top - offset, width, height);
             if (UITools.IsIn(pt, rect))
             {
-                dt = BaseLib.DragType.RightTop;
-                return dt;
+                return BaseLib.DragType.RightTop;
             }
             rect = new Rectangle(rectValue.Left - offset, rectValue.Top - offset, width, rectValue.Height);
             if (UITools.IsIn(pt, rect))
             {
-                dt = BaseLib.DragType.Left;
-                return dt;
+                return BaseLib.DragType.Left;
             }
             rect = new Rectangle(rectValue.Left + offset, rectValue.Bottom - offset, rectValue.Width - offset, height);
             if (UITools.IsIn(pt, rect))
             {
-                dt = BaseLib.DragType.Bottom;
-                return dt;
+                return BaseLib.DragType.Bottom;
             }
             rect = new Rectangle(rectValue.Right - offset, rectValue.Top, width, rectValue.Height);
             if (UITools.IsIn(pt, rect))
             {
-                dt = BaseLib.DragType.Right;
-                return dt;
+                return BaseLib.DragType.Right;
             }
             rect = new Rectangle(rectValue.Left, rectValue.Top - offset, rectValue.Width, height);
             if (UITools.IsIn(pt, rect))
             {
-                dt = BaseLib.DragType.Top;
-                return dt;
+                return BaseLib.DragType.Top;
             }
             // The interior is checked last, after every edge and corner. A point outside
             // everything returns Out.
             if (UITools.IsIn(pt, rectValue))
             {
-                dt = BaseLib.DragType.In;
-                return dt;
+                return BaseLib.DragType.In;
             }
-            return dt;            
+            return BaseLib.DragType.Out;
         }
 
         public void DrawDragGraphics(BaseController controller)

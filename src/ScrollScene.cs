@@ -122,7 +122,6 @@ namespace BaseLib
             float y = 0;
             float x = 0;
             float width = 0;
-            float height = 0;
             float dest_x = 0;
             float dest_y = 0;
             float rt_width = 0;

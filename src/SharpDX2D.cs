@@ -253,9 +253,8 @@ namespace BaseLib
         {
             var factoryImage = new ImagingFactory2();
             SharpDX.Direct2D1.Factory d2dFactory = new SharpDX.Direct2D1.Factory();
-            SharpDX.Size2F size = new Size2F(width, height);
-            SharpDX.WIC.Bitmap img = new SharpDX.WIC.Bitmap(factoryImage, (int)size.Width,
-                    (int)(size.Height),
+            SharpDX.WIC.Bitmap img = new SharpDX.WIC.Bitmap(factoryImage, width,
+                    height,
                     SharpDX.WIC.PixelFormat.Format32bppPBGRA,
                     BitmapCreateCacheOption.CacheOnDemand);
             WicRenderTarget rt

@@ -77,7 +77,7 @@ namespace BaseLib
             // MONITOR_DEFAULTTONEAREST: picks the monitor nearest the taskbar even when the
             // taskbar lies on none.
             IntPtr hMonitor = MonitorFromWindow(taskbarHandle, 0x00000002); //Monitor_DEFAULTTONEAREST = 0x00000002
-            bool b = GetMonitorInfo(hMonitor, ref mInof);
+            GetMonitorInfo(hMonitor, ref mInof);
             //1.任务栏在下侧
             if(rc.Bottom == mInof.rcMonitor.Bottom && rc.Top > mInof.rcMonitor.Top)
             {

@@ -24,8 +24,7 @@ namespace BaseLib
 		/// </summary>
 		public static string get_bitmap_key(string filepath)
 		{			
-			string res= string.Format("{0}", filepath);
-			return ResourceCache.Manager.combine_key("Bitmap", res);
+			return ResourceCache.Manager.combine_key("Bitmap", filepath);
 		}
 
         /// <summary>

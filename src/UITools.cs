@@ -9,36 +9,30 @@ namespace BaseLib
     {
         public static RectangleF AddY(this RectangleF rect, float offset)
         {
-            RectangleF rectNew = new RectangleF(rect.Left, rect.Top + offset, rect.Width, rect.Height);
-            return rectNew;
+            return new RectangleF(rect.Left, rect.Top + offset, rect.Width, rect.Height);
         }
 
         public static RectangleF AddX(this RectangleF rect, float offset)
         {
-            RectangleF rectNew = new RectangleF(rect.Left + offset, rect.Top, rect.Width, rect.Height);
-            return rectNew;
+            return new RectangleF(rect.Left + offset, rect.Top, rect.Width, rect.Height);
         }
         public static RectangleF AddXY(this RectangleF rect, float offsetX, float offsetY)
         {
-            RectangleF rectNew = new RectangleF(rect.Left + offsetX, rect.Top + offsetY, rect.Width, rect.Height);
-            return rectNew;
+            return new RectangleF(rect.Left + offsetX, rect.Top + offsetY, rect.Width, rect.Height);
         }
         public static Rectangle ToInt(this RectangleF rect)
         {
             // The casts truncate toward zero: 2.9 becomes 2 and -1.7 becomes -1.
-            Rectangle rectNew = new Rectangle((int)rect.Left, (int)rect.Top, (int)rect.Width, (int)rect.Height);
-            return rectNew;
+            return new Rectangle((int)rect.Left, (int)rect.Top, (int)rect.Width, (int)rect.Height);
         }
         public static RectangleF ToF(this Rectangle rect)
         {
-            RectangleF rectNew = new RectangleF(rect.Left, rect.Top, rect.Width, rect.Height);
-            return rectNew;
+            return new RectangleF(rect.Left, rect.Top, rect.Width, rect.Height);
         }
 
         public static Rectangle AddXY(this Rectangle rect, int offsetX, int offsetY)
         {
-            Rectangle rectNew = new Rectangle(rect.Left + offsetX, rect.Top + offsetY, rect.Width, rect.Height);
-            return rectNew;
+            return new Rectangle(rect.Left + offsetX, rect.Top + offsetY, rect.Width, rect.Height);
         }
         /// <summary>
         /// The strict comparisons are widened by offset. With the default of 1 and Left 10, Right
@@ -58,14 +52,12 @@ namespace BaseLib
 
         public static PointF AddX(this PointF point, float offset)
         {
-            PointF ptNew = new PointF(point.X + offset, point.Y);
-            return ptNew;
+            return new PointF(point.X + offset, point.Y);
         }
 
         public static PointF AddY(this PointF point, float offset)
         {
-            PointF ptNew = new PointF(point.X , point.Y+offset);
-            return ptNew;
+            return new PointF(point.X , point.Y+offset);
         }
         /// <summary>
         /// All edges are excluded. With Left 10 and Width 10, only X 11 to 19 passes.

@@ -25,8 +25,7 @@ namespace BaseLib.ResourceCache
         /// </summary>
         public static string combine_key(string type,string prefix) 
         {
-            string key = type + "." + prefix;
-            return key;
+            return type + "." + prefix;
         }
         //保证线程安全，每次生成一个，客户端仅调用一次
         #region 资源放置
