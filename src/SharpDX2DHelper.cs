@@ -19,19 +19,19 @@ namespace BaseLib
         /// </summary>
         public static SharpDX.Direct2D1.Bitmap MS2Bitmap(this SharpDX.Direct2D1.RenderTarget rt,MemoryStream ms)
         {
-            using (var bpp = new SharpDX.WIC.ImagingFactory())
+            using (var factory = new SharpDX.WIC.ImagingFactory())
             using (ms)
-            using (var bpd = new SharpDX.WIC.BitmapDecoder(bpp, ms, SharpDX.WIC.DecodeOptions.CacheOnDemand))
-            using (var bfd = bpd.GetFrame(0))
-            using (var sbpc = new SharpDX.WIC.FormatConverter(bpp))
+            using (var decoder = new SharpDX.WIC.BitmapDecoder(factory, ms, SharpDX.WIC.DecodeOptions.CacheOnDemand))
+            using (var frame = decoder.GetFrame(0))
+            using (var converter = new SharpDX.WIC.FormatConverter(factory))
             {
                 // Converts to premultiplied 32-bit RGBA, the form Direct2D bitmaps are built from
                 // here, whatever the source pixel format.
-                sbpc.Initialize(
-                    bfd,
+                converter.Initialize(
+                    frame,
                     SharpDX.WIC.PixelFormat.Format32bppPRGBA);
                 return SharpDX.Direct2D1.Bitmap.FromWicBitmap(rt,
-                    sbpc);
+                    converter);
             }
         }
 

@@ -71,15 +71,15 @@ namespace BaseLib
                 return TaskbarPosition.Unknown;
             }
 
-            MONITORINFO mInof = new MONITORINFO();
+            MONITORINFO monitorInfo = new MONITORINFO();
             // GetMonitorInfo requires cbSize to be set before the call.
-            mInof.cbSize = Marshal.SizeOf(typeof(MONITORINFO));
+            monitorInfo.cbSize = Marshal.SizeOf(typeof(MONITORINFO));
             // MONITOR_DEFAULTTONEAREST: picks the monitor nearest the taskbar even when the
             // taskbar lies on none.
             IntPtr hMonitor = MonitorFromWindow(taskbarHandle, 0x00000002); //Monitor_DEFAULTTONEAREST = 0x00000002
-            GetMonitorInfo(hMonitor, ref mInof);
+            GetMonitorInfo(hMonitor, ref monitorInfo);
             //1.任务栏在下侧
-            if(rc.Bottom == mInof.rcMonitor.Bottom && rc.Top > mInof.rcMonitor.Top)
+            if(rc.Bottom == monitorInfo.rcMonitor.Bottom && rc.Top > monitorInfo.rcMonitor.Top)
             {
                 // Example: monitor 0,0,1920,1080 and taskbar 0,1040,1920,1080. The bottoms match
                 // and 1040 > 0, so this returns Bottom. The edges are tested in the order bottom,
@@ -87,17 +87,17 @@ namespace BaseLib
                 return TaskbarPosition.Bottom;
             }
             //2.任务栏在上侧
-            else if (rc.Top == mInof.rcMonitor.Top && rc.Bottom < mInof.rcMonitor.Bottom) 
+            else if (rc.Top == monitorInfo.rcMonitor.Top && rc.Bottom < monitorInfo.rcMonitor.Bottom) 
             {
                 return TaskbarPosition.Top;
             }
             //3.任务栏在右侧
-            else if (rc.Right == mInof.rcMonitor.Right && rc.Left > mInof.rcMonitor.Left)
+            else if (rc.Right == monitorInfo.rcMonitor.Right && rc.Left > monitorInfo.rcMonitor.Left)
             {
                 return TaskbarPosition.Right;
             }
             //4.任务栏在左侧
-            else if (rc.Left == mInof.rcMonitor.Left && rc.Right < mInof.rcMonitor.Right)
+            else if (rc.Left == monitorInfo.rcMonitor.Left && rc.Right < monitorInfo.rcMonitor.Right)
             {
                 return TaskbarPosition.Left;
             }
